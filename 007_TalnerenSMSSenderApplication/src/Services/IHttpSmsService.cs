@@ -1,0 +1,16 @@
+using Talneren.SMSSender.Application.Client;
+
+namespace Talneren.SMSSender.Application.Services
+{
+    /// <summary>
+    /// Contract for providers that send over HTTP; credentials must be set before sending.
+    /// </summary>
+    public interface IHttpSmsService
+    {
+        SendSmsResult HttpSendSms(SmsInfo smsInfo);
+
+        void SetAuthData(string log, string passw);
+
+        IWebClient GetWebClient();
+    }
+}

@@ -1,0 +1,13 @@
+namespace Talneren.SmsSender.Core.Enums
+{
+	/// <summary>
+	/// Outcome of starting a mailing.
+	/// </summary>
+	public enum StartBulkStatus
+	{
+		Success,
+		ProviderNotActive,
+		ConnectionClosed,
+		AudienceIsEmpty
+	}
+}

@@ -1,0 +1,12 @@
+namespace Talneren.SmsSender.Core.Enums
+{
+	/// <summary>
+	/// Outcome of sending a test message.
+	/// </summary>
+	public enum TestMessageStatus
+    {
+        Success,
+        ProviderNotActive,
+		ConnectionClosed
+    }
+}

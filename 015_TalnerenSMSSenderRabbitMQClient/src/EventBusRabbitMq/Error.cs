@@ -1,0 +1,10 @@
+namespace Talneren.SMSSender.RabbitMQ.Client.EventBusRabbitMq
+{
+    public enum Error
+    {
+        ConnectionFailed,
+        IncorrectCredentials,
+        UnknownHost,
+        Unknown
+    }
+}
