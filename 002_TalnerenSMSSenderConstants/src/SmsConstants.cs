@@ -60,8 +60,8 @@ namespace Talneren.SMSSender.Constants
         /// </summary>
         public static readonly Dictionary<Guid, InterfaceVersion> Versions = new Dictionary<Guid, InterfaceVersion>
         {
-            { new Guid("CEDD5987-96A7-450E-90F3-C70C9DE3FEB6"), InterfaceVersion.IF_33 },
-            { new Guid("783DDDE5-D4B5-460A-B5E4-6321F988FF6B"), InterfaceVersion.IF_34 }
+            { new Guid("CEDD5987-96A7-450E-90F3-C70C9DE3FEB6"), InterfaceVersion.V33 },
+            { new Guid("783DDDE5-D4B5-460A-B5E4-6321F988FF6B"), InterfaceVersion.V34 }
         };
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Talneren.SMSSender.Constants
             new Dictionary<Guid, NumberingPlanIndicator>
             {
                 { new Guid("22B580AF-C52E-4FDE-BB60-B5625A44E2CF"), NumberingPlanIndicator.Unknown },
-                { new Guid("552AE25D-1D98-46CE-84FE-27FBFCC69E76"), NumberingPlanIndicator.ISDN },
+                { new Guid("552AE25D-1D98-46CE-84FE-27FBFCC69E76"), NumberingPlanIndicator.Isdn },
                 { new Guid("F89A2483-0A01-4D39-81C0-32420EEA4309"), NumberingPlanIndicator.National },
                 { new Guid("226DAD12-F9B6-40D4-8CE8-9EB2F546C405"), NumberingPlanIndicator.Data },
                 { new Guid("7F2CBBA1-F1EC-4C4C-B415-562CC92F94F1"), NumberingPlanIndicator.Internet },
@@ -85,7 +85,7 @@ namespace Talneren.SMSSender.Constants
             { new Guid("678784EF-9055-4274-AFA4-6AD5798F5AA6"), TypeOfNumber.National },
             { new Guid("4C9EE77F-6682-4D1A-BE5D-8BE37EBE4EDB"), TypeOfNumber.NetworkSpecific },
             { new Guid("8A63BEF8-4901-4D8B-B941-BC10B738764F"), TypeOfNumber.SubscriberNumber },
-            { new Guid("9B28161D-4754-4A4A-AAB2-5B0AD382399B"), TypeOfNumber.Alphanumeric },
+            { new Guid("9B28161D-4754-4A4A-AAB2-5B0AD382399B"), TypeOfNumber.Aphanumeric },
             { new Guid("CACC65F6-8D81-495F-8EDF-CFF804A6EA3F"), TypeOfNumber.Abbreviated }
         };
 
@@ -95,10 +95,10 @@ namespace Talneren.SMSSender.Constants
         /// </summary>
         public static readonly Dictionary<Guid, DataCoding> Encodings = new Dictionary<Guid, DataCoding>
         {
-            { new Guid("20A1901A-DA8C-46BE-AB86-0CBEC1B9944F"), DataCoding.Default },
-            { new Guid("094CBD77-92B4-4134-9E35-56230717135A"), DataCoding.IA5Ascii },
+            { new Guid("20A1901A-DA8C-46BE-AB86-0CBEC1B9944F"), DataCoding.SmscDefault },
+            { new Guid("094CBD77-92B4-4134-9E35-56230717135A"), DataCoding.Ascii },
             { new Guid("26EEEE0D-E2E3-4E4C-9B87-2129C6CEEF1D"), DataCoding.Latin1 },
-            { new Guid("67608F1C-D05E-4F20-B7DD-6A3E96E9C74F"), DataCoding.UCS2 }
+            { new Guid("67608F1C-D05E-4F20-B7DD-6A3E96E9C74F"), DataCoding.Ucs2 }
         };
 
         /// <summary>

@@ -48,8 +48,8 @@ namespace Talneren.SMSSender.Domain
             builder.Services.AddTransient<IConnectionStateChangeHandler, ConnectionStateChangeHandler>();
             builder.Services.AddTransient<IDeliveryHandler, DeliveryHandler>();
             builder.Services.AddTransient<IReadHandler, ReadHandler>();
-            builder.Services.AddTransient<ISendingErrorHandler, SendingErrorHandler>();
-            builder.Services.AddTransient<ISuccessSentHandler, SuccessSentHandler>();
+            builder.Services.AddTransient<SmppSender.Core.Handlers.ISendingErrorHandler, SendingErrorHandler>();
+            builder.Services.AddTransient<SmppSender.Core.Handlers.ISuccessSentHandler, SuccessSentHandler>();
 
             //Http handlers
             builder.Services.AddTransient<IHttpSendingErrorHandler, HttpSendingErrorHandler>();

@@ -75,10 +75,10 @@ namespace Talneren.SMSSender.SmppSender.Connection
                     Host = props.Host,
                     SystemType = props.SystemType,
                     DefaultServiceType = "transceiver",
-                    InterfaceVersion = props.Version,
-                    AddressTon = props.Ton,
-                    DefaultEncoding = props.Encoding,
-                    AddressNpi = props.Npi
+                    InterfaceVersion = (JamaaTech.Smpp.Net.Lib.InterfaceVersion)props.Version,
+                    AddressTon = (JamaaTech.Smpp.Net.Lib.TypeOfNumber)props.Ton,
+                    DefaultEncoding = (JamaaTech.Smpp.Net.Lib.DataCoding)props.Encoding,
+                    AddressNpi = (JamaaTech.Smpp.Net.Lib.NumberingPlanIndicator)props.Npi
                 }
             };
 

@@ -1,7 +1,5 @@
 using AutoMapper;
 using Talneren.SMSSender.IntegrationEvents.Common.Events;
-using Talneren.SMSSender.IntegrationEvents.Common.Queue;
-using Talneren.SMSSender.IntegrationEvents.Sms.Entities;
 using Talneren.SMSSender.Domain.Base;
 
 namespace Talneren.SMSSender.Domain.Interfaces

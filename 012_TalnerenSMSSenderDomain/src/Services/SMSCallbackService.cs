@@ -6,6 +6,7 @@ using Talneren.SMSSender.SmppSender.Core;
 using System;
 using System.Threading.Tasks;
 using static Talneren.SMSSender.Constants.SmsConstants;
+using SmsStatus = Talneren.SMSSender.Constants.SmsConstants.SmsStatus;
 
 namespace Talneren.SMSSender.Domain.Services
 {
@@ -146,6 +147,14 @@ namespace Talneren.SMSSender.Domain.Services
         }
 
         /// <summary>
+        /// Nothing raises read reports: ReadHandler refuses them, and so does this.
+        /// </summary>
+        public Task SetSmsReaded()
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
         /// Serialised with a lock because connection events may arrive from several connections at
         /// once and the shared unit of work is saved here. The lock cannot span an await, which is
         /// why Save is synchronous.
@@ -166,7 +175,7 @@ namespace Talneren.SMSSender.Domain.Services
                         ProviderId = connectionId,
                         Time = DateTime.UtcNow,
                         Message = message,
-                        IsConnectionOpened = state == SmppSender.Core.ConnectionState.Open
+                        IsConnectionOpened = state == SmppSender.Core.ConnectionState.Connected
                     });
 
                     // Saves the whole unit of work, including any other pending changes it holds.

@@ -4,6 +4,7 @@ using Talneren.SMSSender.Domain.Interfaces;
 using System;
 using System.Threading.Tasks;
 using static Talneren.SMSSender.Constants.SmsConstants;
+using SmsStatus = Talneren.SMSSender.Constants.SmsConstants.SmsStatus;
 
 namespace Talneren.SMSSender.Domain.Services
 {
