@@ -6,7 +6,7 @@ using System;
 namespace Talneren.SMSSender.Provider.Zagruzka
 {
     [SmsProvider("Zagruzka")]
-    public class ZagruzkaSmsService : ISmsService
+    public class ZagruzkaSmsService : ISmsService, IHttpSmsService
     {
         private readonly IWebClient _webClient;
         private string login;
@@ -46,6 +46,8 @@ namespace Talneren.SMSSender.Provider.Zagruzka
                 return new SendSmsResult() { Success = false, ErrorFromException = ex.Message };
             }
         }
+
+        public SendSmsResult HttpSendSms(SmsInfo smsInfo) => SendSms(smsInfo);
 
         private string GetUrl(string login, string password, SmsInfo smsInfo)
         {

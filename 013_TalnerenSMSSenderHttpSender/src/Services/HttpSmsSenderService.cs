@@ -41,6 +41,11 @@ namespace Talneren.SMSSender.HttpSender.Services
                 // This call is synchronous and blocks the async method until the gateway answers.
                 var result = httpConnection.HttpSendSms(sms);
                 sms.SetResult(result);
+                if (!result.Success)
+                {
+                    await _sendingErrorHandler.Handle(sendSmsEvent.HttpProviderName, sendSmsEvent.Id, result.ErrorFromResponse ?? result.ErrorFromException);
+                    return;
+                }
                 // BulkId must have a value here; a null BulkId throws InvalidOperationException
                 // after the message is already sent.
                 await _successSentHandler.Handle(sendSmsEvent.Id, sendSmsEvent.BulkId.Value);
