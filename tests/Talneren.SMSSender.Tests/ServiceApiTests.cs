@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Talneren.SMSSender.ServiceIntegration.Services;
+using Talneren.SMSSender.SmppSender.Bulk;
+using Talneren.SMSSender.SmppSender.Connection;
+using Xunit;
+
+namespace Talneren.SMSSender.Tests
+{
+    /// <summary>
+    /// Jobs 1, 2 and 8 through the REST API, driven by ServiceIntegration's client as the CRM drives it.
+    /// </summary>
+    [Collection("Service")]
+    public class ServiceApiTests
+    {
+        private readonly ServiceFixture _service;
+        private readonly ProviderServices _providers = new ProviderServices(ServiceFixture.ServiceAddress);
+
+        public ServiceApiTests(ServiceFixture service)
+        {
+            _service = service;
+        }
+
+        [Fact]
+        public async Task ProviderIsCreatedListedEditedAndDeletedWithItsConnection()
+        {
+            var provider = ServiceFixture.Provider();
+            await _providers.AddSmsProvider(provider);
+            ServiceFixture.WaitFor(() => _service.Logs(provider.Id).SequenceEqual(new[] { "Connecting", "Connected" }), "the connection to open");
+
+            var listed = (await _providers.GetSmsProviders()).Single(p => p.Id == provider.Id);
+            Assert.Equal(("talneren", 2785, (bool?)true), (listed.Login, listed.Port, listed.Active));
+
+            provider.Name = "Renamed";
+            await _providers.EditSmsProvider(provider);
+            using (var db = _service.Db())
+                Assert.Equal("Renamed", db.SmppSMSProviders.Single(p => p.Id == provider.Id).Name);
+            ServiceFixture.WaitFor(() => _service.Logs(provider.Id).SequenceEqual(
+                new[] { "Connecting", "Connected", "Closed", "Connecting", "Connected" }), "the connection to reopen");
+
+            var unbinds = _service.SmscLog.Count(l => l == "unbind");
+            await _providers.DeleteSmsProvider(provider.Id);
+            using (var db = _service.Db())
+                Assert.False(db.SmppSMSProviders.Any(p => p.Id == provider.Id));
+            Assert.Null(_service.Services.GetRequiredService<ActiveSmppConnections>().Get(provider.Id));
+            ServiceFixture.WaitFor(() => _service.SmscLog.Count(l => l == "unbind") > unbinds, "the connection to close");
+        }
+
+        [Fact]
+        public async Task StoppedBulkIsRegisteredWithTheStopper()
+        {
+            var bulkId = Guid.NewGuid();
+            await new SmsBulkService(ServiceFixture.ServiceAddress).StopBulk(bulkId);
+            Assert.True(_service.Services.GetRequiredService<SmsBulkStopper>().IsStopped(bulkId));
+        }
+
+        [Fact]
+        public async Task HealthAnswersFromTheDatabaseAndRabbitMQChecks()
+        {
+            using var client = new HttpClient();
+            var response = await client.GetAsync(ServiceFixture.ServiceAddress + "/health");
+            var body = JObject.Parse(await response.Content.ReadAsStringAsync());
+            Assert.True(response.IsSuccessStatusCode);
+            Assert.Equal(("Healthy", "Healthy"), ((string)body["database"], (string)body["rabbitMQ"]));
+        }
+    }
+}
