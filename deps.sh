@@ -6,7 +6,7 @@ command -v rabbitmq-server >/dev/null && [ -d /usr/lib/postgresql ] || {
 }
 [ -d stubs/smsc/node_modules ] || (cd stubs/smsc && npm ci --no-audit --no-fund --silent)
 
-pg_ctlcluster "$(ls /usr/lib/postgresql | sort -n | tail -1)" main start >/dev/null 2>&1
+pg_ctlcluster "$(ls /usr/lib/postgresql | sort -n | tail -1)" main start >/dev/null 2>&1 || true
 su postgres -c "psql -qtc \"select 1 from pg_roles where rolname = 'smssender'\"" | grep -q 1 ||
 	su postgres -c "psql -qc \"create role smssender login createdb password 'smssender'\" && createdb -O smssender smssender"
 rabbitmqctl -q status >/dev/null 2>&1 || service rabbitmq-server start >/dev/null
