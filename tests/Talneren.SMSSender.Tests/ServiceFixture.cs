@@ -70,12 +70,15 @@ namespace Talneren.SMSSender.Tests
             Environment.SetEnvironmentVariable("ConnectionStrings__SmsSender", Database + "smssender_tests");
             Environment.SetEnvironmentVariable("RMQ_QUEUE_SMS", "talneren.smssender.tests.sms");
 
+            _rabbit = new ConnectionFactory { HostName = "127.0.0.1" }.CreateConnection();
+            _channel = _rabbit.CreateModel();
+            // Requests left by an earlier run name providers of the dropped database.
+            _channel.QueueDelete("talneren.smssender.tests.sms");
+
             _factory = new WebApplicationFactory<Program>();
             _factory.UseKestrel(5181);
             _factory.StartServer();
 
-            _rabbit = new ConnectionFactory { HostName = "127.0.0.1" }.CreateConnection();
-            _channel = _rabbit.CreateModel();
             var queue = _channel.QueueDeclare().QueueName;
             foreach (var routingKey in new[] { "SmsStatusUpdatedEvent", "ConnectionStatusEvent" })
                 _channel.QueueBind(queue, "talneren.smssender", routingKey);

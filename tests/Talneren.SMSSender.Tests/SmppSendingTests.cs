@@ -102,7 +102,7 @@ namespace Talneren.SMSSender.Tests
         public async Task RefusedSubmitEndsNotDeliveredWithTheError()
         {
             var provider = await ConnectedProvider();
-            var sms = Sms(provider.Id, "79990000000");
+            var sms = Sms(provider.Id, "+7 (999) 000-00-00");
             _service.Publish(sms);
             ServiceFixture.WaitFor(() => Message(sms.Id)?.SmsStatusId == SmsConstants.SmsStatus.NotDelivered, "NotDelivered");
             Assert.Contains("0x00000045", Message(sms.Id).ErrorMessage);
