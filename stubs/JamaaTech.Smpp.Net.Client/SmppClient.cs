@@ -146,11 +146,9 @@ namespace JamaaTech.Smpp.Net.Client
                 if (_stop.IsCancellationRequested)
                     break;
 
-                var delay = AutoReconnectDelay;
                 try
                 {
-                    delay = ChangeState(SmppConnectionState.Closed);
-                    await Task.Delay(delay, _stop.Token);
+                    await Task.Delay(ChangeState(SmppConnectionState.Closed), _stop.Token);
                 }
                 catch (Exception)
                 {
