@@ -21,5 +21,7 @@ for port in 5432 5672 2775 8090; do
 	for i in $(seq 60); do ss -ltn | grep -q ":$port " && break; sleep 1; done
 done
 
+# Restored before the settings below, which would send the package registry's HTTPS to the gateway stand-in.
+dotnet restore -v q Talneren.SMSSender.slnx
 export HTTP_PROXY=http://127.0.0.1:8090 HTTPS_PROXY=http://127.0.0.1:8090 NO_PROXY=localhost,127.0.0.1
 export SSL_CERT_FILE="$PWD/.run/gateways.pem"
