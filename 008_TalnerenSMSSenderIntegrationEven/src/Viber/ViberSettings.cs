@@ -7,10 +7,8 @@ namespace Talneren.SMSSender.IntegrationEvents.Viber
     /// </summary>
     public class ViberSettings
     {
-        public string Template { get; set; }
         public string ButtonText { get; set; }
         public string ButtonUrl { get; set; }
-        public Guid Image { get; set; }
         public ViberAuthData AuthData { get; set; }
         public string ImageUrl { get; set; }
     }

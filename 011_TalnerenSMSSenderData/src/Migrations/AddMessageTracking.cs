@@ -13,51 +13,200 @@ namespace Talneren.SMSSender.Data.Migrations
     [Migration("20220301000000_AddMessageTracking")]
     public class AddMessageTracking : Migration
     {
-        private static readonly string[] MessageDates = { "DeliveryDate", "LastUpdatedTime", "SentDate", "SentToCreatioTime" };
-        private static readonly string[] ProviderLookups = { "SmppNPIId", "SmppTONId", "SmppVersionId", "SmsEncodingId" };
-
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            foreach (var column in MessageDates)
-            {
-                migrationBuilder.AddColumn<DateTime>(column, "SMSMessages", "timestamp without time zone", nullable: true);
-            }
-            migrationBuilder.AddColumn<string>("ErrorMessage", "SMSMessages", "text", nullable: true);
-            migrationBuilder.AddColumn<string>("SourceAddress", "SMSMessages", "text", nullable: true);
-            migrationBuilder.AddColumn<Guid>("SmsBulkId", "SMSMessages", "uuid", nullable: true);
-            migrationBuilder.AlterColumn<DateTime>("ReadDate", "SMSMessages", "timestamp without time zone", nullable: true, oldNullable: false);
-            migrationBuilder.AlterColumn<Guid>("SmsStatusId", "SMSMessages", "uuid", nullable: false, oldNullable: true);
+            migrationBuilder.AddColumn<DateTime>(
+                name: "DeliveryDate",
+                table: "SMSMessages",
+                type: "timestamp without time zone",
+                nullable: true);
 
-            foreach (var column in ProviderLookups)
-            {
-                migrationBuilder.AlterColumn<Guid>(column, "SmppSMSProviders", "uuid", nullable: false, oldNullable: true);
-            }
+            migrationBuilder.AddColumn<DateTime>(
+                name: "LastUpdatedTime",
+                table: "SMSMessages",
+                type: "timestamp without time zone",
+                nullable: true);
 
-            migrationBuilder.AddColumn<bool>("IsConnectionOpened", "SmppSmsProviderLogs", "boolean", nullable: false, defaultValue: false);
-            migrationBuilder.AddColumn<bool>("SentToCreatio", "SmppSmsProviderLogs", "boolean", nullable: false, defaultValue: false);
-            migrationBuilder.AlterColumn<Guid>("ProviderId", "SmppSmsProviderLogs", "uuid", nullable: false, oldNullable: true);
+            migrationBuilder.AddColumn<DateTime>(
+                name: "SentDate",
+                table: "SMSMessages",
+                type: "timestamp without time zone",
+                nullable: true);
+
+            migrationBuilder.AddColumn<DateTime>(
+                name: "SentToCreatioTime",
+                table: "SMSMessages",
+                type: "timestamp without time zone",
+                nullable: true);
+
+            migrationBuilder.AddColumn<string>(
+                name: "ErrorMessage",
+                table: "SMSMessages",
+                type: "text",
+                nullable: true);
+
+            migrationBuilder.AddColumn<string>(
+                name: "SourceAddress",
+                table: "SMSMessages",
+                type: "text",
+                nullable: true);
+
+            migrationBuilder.AddColumn<Guid>(
+                name: "SmsBulkId",
+                table: "SMSMessages",
+                type: "uuid",
+                nullable: true);
+
+            migrationBuilder.AlterColumn<DateTime>(
+                name: "ReadDate",
+                table: "SMSMessages",
+                type: "timestamp without time zone",
+                nullable: true,
+                oldNullable: false);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmsStatusId",
+                table: "SMSMessages",
+                type: "uuid",
+                nullable: false,
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmppNPIId",
+                table: "SmppSMSProviders",
+                type: "uuid",
+                nullable: false,
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmppTONId",
+                table: "SmppSMSProviders",
+                type: "uuid",
+                nullable: false,
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmppVersionId",
+                table: "SmppSMSProviders",
+                type: "uuid",
+                nullable: false,
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmsEncodingId",
+                table: "SmppSMSProviders",
+                type: "uuid",
+                nullable: false,
+                oldNullable: true);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "IsConnectionOpened",
+                table: "SmppSmsProviderLogs",
+                type: "boolean",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "SentToCreatio",
+                table: "SmppSmsProviderLogs",
+                type: "boolean",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "ProviderId",
+                table: "SmppSmsProviderLogs",
+                type: "uuid",
+                nullable: false,
+                oldNullable: true);
         }
 
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            foreach (var column in MessageDates)
-            {
-                migrationBuilder.DropColumn(column, "SMSMessages");
-            }
-            migrationBuilder.DropColumn("ErrorMessage", "SMSMessages");
-            migrationBuilder.DropColumn("SourceAddress", "SMSMessages");
-            migrationBuilder.DropColumn("SmsBulkId", "SMSMessages");
-            migrationBuilder.AlterColumn<DateTime>("ReadDate", "SMSMessages", "timestamp without time zone", nullable: false, oldNullable: true);
-            migrationBuilder.AlterColumn<Guid>("SmsStatusId", "SMSMessages", "uuid", nullable: true, oldNullable: false);
+            migrationBuilder.DropColumn(
+                name: "DeliveryDate",
+                table: "SMSMessages");
 
-            foreach (var column in ProviderLookups)
-            {
-                migrationBuilder.AlterColumn<Guid>(column, "SmppSMSProviders", "uuid", nullable: true, oldNullable: false);
-            }
+            migrationBuilder.DropColumn(
+                name: "LastUpdatedTime",
+                table: "SMSMessages");
 
-            migrationBuilder.DropColumn("IsConnectionOpened", "SmppSmsProviderLogs");
-            migrationBuilder.DropColumn("SentToCreatio", "SmppSmsProviderLogs");
-            migrationBuilder.AlterColumn<Guid>("ProviderId", "SmppSmsProviderLogs", "uuid", nullable: true, oldNullable: false);
+            migrationBuilder.DropColumn(
+                name: "SentDate",
+                table: "SMSMessages");
+
+            migrationBuilder.DropColumn(
+                name: "SentToCreatioTime",
+                table: "SMSMessages");
+
+            migrationBuilder.DropColumn(
+                name: "ErrorMessage",
+                table: "SMSMessages");
+
+            migrationBuilder.DropColumn(
+                name: "SourceAddress",
+                table: "SMSMessages");
+
+            migrationBuilder.DropColumn(
+                name: "SmsBulkId",
+                table: "SMSMessages");
+
+            migrationBuilder.AlterColumn<DateTime>(
+                name: "ReadDate",
+                table: "SMSMessages",
+                type: "timestamp without time zone",
+                nullable: false,
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmsStatusId",
+                table: "SMSMessages",
+                type: "uuid",
+                nullable: true,
+                oldNullable: false);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmppNPIId",
+                table: "SmppSMSProviders",
+                type: "uuid",
+                nullable: true,
+                oldNullable: false);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmppTONId",
+                table: "SmppSMSProviders",
+                type: "uuid",
+                nullable: true,
+                oldNullable: false);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmppVersionId",
+                table: "SmppSMSProviders",
+                type: "uuid",
+                nullable: true,
+                oldNullable: false);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "SmsEncodingId",
+                table: "SmppSMSProviders",
+                type: "uuid",
+                nullable: true,
+                oldNullable: false);
+
+            migrationBuilder.DropColumn(
+                name: "IsConnectionOpened",
+                table: "SmppSmsProviderLogs");
+
+            migrationBuilder.DropColumn(
+                name: "SentToCreatio",
+                table: "SmppSmsProviderLogs");
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "ProviderId",
+                table: "SmppSmsProviderLogs",
+                type: "uuid",
+                nullable: true,
+                oldNullable: false);
         }
     }
 }

@@ -8,9 +8,5 @@ namespace Talneren.SMSSender.IntegrationEvents.Common.Events
         void Subscribe(ISubscriptionConfig subscriptions);
 
         void Publish<T>(string eventName, T @event) where T : IntegrationEvent;
-
-        void Publish(string eventName, string @event);
-
-        void Publish(string eventName, byte[] @event);
     }
 }
