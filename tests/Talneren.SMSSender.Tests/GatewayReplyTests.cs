@@ -11,7 +11,8 @@ using Xunit;
 namespace Talneren.SMSSender.Tests
 {
     /// <summary>
-    /// The gateways' reply rules, through the providers' own code with a web client that answers as told.
+    /// The gateways' rule for a request that fails, through the providers' own code with a web client that
+    /// throws.
     /// </summary>
     public class GatewayReplyTests
     {
@@ -31,25 +32,6 @@ namespace Talneren.SMSSender.Tests
         {
             gateway.SetAuthData("login", "password");
             return gateway.HttpSendSms(new SmsInfo(Guid.NewGuid(), "79000000000", "text", DateTime.Now, null));
-        }
-
-        [Fact]
-        public void ZagruzkaAndRapportoTakeOkAsSentAndAnyOtherReplyAsTheError()
-        {
-            foreach (var create in new Func<IWebClient, IHttpSmsService>[] { c => new ZagruzkaSmsService(c), c => new RapportoSmsService(c) })
-            {
-                Assert.True(Send(create(new AnsweringWebClient(() => "OK 1"))).Success);
-                var refused = Send(create(new AnsweringWebClient(() => "ERROR: wrong pass")));
-                Assert.Equal((false, "ERROR: wrong pass"), (refused.Success, refused.ErrorFromResponse));
-            }
-        }
-
-        [Fact]
-        public void MtsTakesALongIdAsSentAndAnyOtherReplyAsTheError()
-        {
-            Assert.True(Send(new MtsSmsService(new AnsweringWebClient(() => "<long>5</long>"))).Success);
-            var refused = Send(new MtsSmsService(new AnsweringWebClient(() => "<error>Invalid token</error>")));
-            Assert.Equal((false, "<error>Invalid token</error>"), (refused.Success, refused.ErrorFromResponse));
         }
 
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 namespace Talneren.SMSSender.Tests
 {
     /// <summary>
-    /// Jobs 4 and 5: SendSmsEvents over the HTTP gateways and Viber, answered by the gateway stand-in.
+    /// Sending over the HTTP gateways and over Viber: SendSmsEvents answered by the gateway stand-in.
     /// </summary>
     [Collection("Service")]
     public class HttpSendingTests
@@ -34,7 +34,7 @@ namespace Talneren.SMSSender.Tests
             return db.SMSMessages.SingleOrDefault(m => m.Id == id);
         }
 
-        private static SendSmsEvent Sms(string gateway) => new SendSmsEvent
+        internal static SendSmsEvent Sms(string gateway) => new SendSmsEvent
         {
             Id = Guid.NewGuid(),
             Phone = "79000000001",

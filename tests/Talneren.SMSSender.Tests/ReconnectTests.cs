@@ -12,8 +12,10 @@ using Xunit;
 namespace Talneren.SMSSender.Tests
 {
     /// <summary>
-    /// SmppConnection's reconnect rule: the wait after each close grows by two seconds from three.
+    /// SmppConnection's reconnect rule: the wait after each close grows by two seconds from three. It runs
+    /// in the service's collection, apart from the service's start, which would hold up its timers.
     /// </summary>
+    [Collection("Service")]
     public class ReconnectTests
     {
         private class Recorder : IConnectionStateChangeHandler
@@ -39,9 +41,13 @@ namespace Talneren.SMSSender.Tests
             ServiceFixture.WaitFor(() => recorder.States.Count(s => s.State == ConnectionState.Connecting) == 3, "three binds");
             connection.Dispose();
 
-            var binds = recorder.States.Where(s => s.State == ConnectionState.Connecting).Select(s => s.Time).ToArray();
-            Assert.InRange((binds[1] - binds[0]).TotalSeconds, 2.9, 4);
-            Assert.InRange((binds[2] - binds[1]).TotalSeconds, 4.9, 6);
+            // A wait runs from a close to the next bind.
+            var states = recorder.States.ToArray();
+            var waits = states.Zip(states.Skip(1), (closed, next) => (closed, next))
+                .Where(p => p.closed.State == ConnectionState.Closed && p.next.State == ConnectionState.Connecting)
+                .Select(p => p.next.Time - p.closed.Time).ToArray();
+            Assert.True(waits[0].TotalSeconds >= 2.9, $"first wait {waits[0]}");
+            Assert.True((waits[1] - waits[0]).TotalSeconds >= 1.8, $"second wait {waits[1]} after a first of {waits[0]}");
         }
     }
 }

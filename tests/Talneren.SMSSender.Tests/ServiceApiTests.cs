@@ -1,18 +1,19 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Talneren.SMSSender.ServiceIntegration.Services;
-using Talneren.SMSSender.SmppSender.Bulk;
 using Talneren.SMSSender.SmppSender.Connection;
 using Xunit;
 
 namespace Talneren.SMSSender.Tests
 {
     /// <summary>
-    /// Jobs 1, 2 and 8 through the REST API, driven by ServiceIntegration's client as the CRM drives it.
+    /// Managing the SMPP providers through the REST API, driven by ServiceIntegration's client as the CRM
+    /// drives it, and the health route.
     /// </summary>
     [Collection("Service")]
     public class ServiceApiTests
@@ -51,14 +52,6 @@ namespace Talneren.SMSSender.Tests
         }
 
         [Fact]
-        public async Task StoppedBulkIsRegisteredWithTheStopper()
-        {
-            var bulkId = Guid.NewGuid();
-            await new SmsBulkService(ServiceFixture.ServiceAddress).StopBulk(bulkId);
-            Assert.True(_service.Services.GetRequiredService<SmsBulkStopper>().IsStopped(bulkId));
-        }
-
-        [Fact]
         public async Task HealthAnswersFromTheDatabaseAndRabbitMQChecks()
         {
             using var client = new HttpClient();
@@ -66,6 +59,31 @@ namespace Talneren.SMSSender.Tests
             var body = JObject.Parse(await response.Content.ReadAsStringAsync());
             Assert.True(response.IsSuccessStatusCode);
             Assert.Equal(("Healthy", "Healthy"), ((string)body["database"], (string)body["rabbitMQ"]));
+        }
+
+        [Fact]
+        public async Task WhileTheDatabaseIsAwayHealthIsUnhealthyAndAfterwardsStatusesStillReachTheCrm()
+        {
+            using var client = new HttpClient();
+            HttpResponseMessage response;
+            _service.AllowDatabaseConnections(false);
+            try
+            {
+                // Longer than a publish round, so that one round fails.
+                Thread.Sleep(4000);
+                response = await client.GetAsync(ServiceFixture.ServiceAddress + "/health");
+            }
+            finally
+            {
+                _service.AllowDatabaseConnections(true);
+            }
+            var body = JObject.Parse(await response.Content.ReadAsStringAsync());
+            Assert.Equal((503, "Unhealthy"), ((int)response.StatusCode, (string)body["database"]));
+
+            var sms = HttpSendingTests.Sms("Rapporto");
+            _service.Publish(sms);
+            ServiceFixture.WaitFor(() => _service.Published.Any(p => p.RoutingKey == "SmsStatusUpdatedEvent" && p.Body.Contains(sms.Id.ToString())),
+                "the status to reach the CRM");
         }
     }
 }

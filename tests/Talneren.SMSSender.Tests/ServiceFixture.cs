@@ -20,7 +20,7 @@ using Xunit;
 namespace Talneren.SMSSender.Tests
 {
     [CollectionDefinition("Service")]
-    public class ServiceCollection : ICollectionFixture<ServiceFixture>
+    public class ServiceFixtureCollection : ICollectionFixture<ServiceFixture>
     {
     }
 
@@ -130,6 +130,21 @@ namespace Talneren.SMSSender.Tests
             .UseNpgsql(Database + "smssender_tests").Options);
 
         public IServiceProvider Services => _factory.Services;
+
+        /// <summary>
+        /// Lets the service's database take connections or refuses them; a refusal also ends the open
+        /// ones, as a stopping server does.
+        /// </summary>
+        public void AllowDatabaseConnections(bool allow)
+        {
+            using (var connection = new NpgsqlConnection(Database + "postgres"))
+            {
+                connection.Open();
+                new NpgsqlCommand("alter database smssender_tests allow_connections " + (allow ? "true" : "false"), connection).ExecuteNonQuery();
+                new NpgsqlCommand("select pg_terminate_backend(pid) from pg_stat_activity where datname = 'smssender_tests'", connection).ExecuteNonQuery();
+            }
+            NpgsqlConnection.ClearAllPools();
+        }
 
         public static SmsProviderDto Provider(string password = "smpp-secret") => new SmsProviderDto
         {

@@ -12,7 +12,8 @@ using Xunit;
 namespace Talneren.SMSSender.Tests
 {
     /// <summary>
-    /// Jobs 3, 6 and 7: SendSmsEvents over SMPP to the SMSC stand-in, and what reaches the CRM.
+    /// Sending over SMPP, stopping a bulk, logging the connection states and reporting to the CRM:
+    /// SendSmsEvents over SMPP to the SMSC stand-in, and what reaches the CRM.
     /// </summary>
     [Collection("Service")]
     public class SmppSendingTests
