@@ -10,6 +10,9 @@ pg_ctlcluster "$(ls /usr/lib/postgresql | sort -n | tail -1)" main start >/dev/n
 su postgres -c "psql -qtc \"select 1 from pg_roles where rolname = 'smssender'\"" | grep -q 1 ||
 	su postgres -c "psql -qc \"create role smssender login createdb password 'smssender'\" && createdb -O smssender smssender"
 rabbitmqctl -q status >/dev/null 2>&1 || service rabbitmq-server start >/dev/null
+# The tests' own virtual host, so that their send requests never reach a started service's queue.
+rabbitmqctl -q list_vhosts | grep -qx smssender_tests ||
+	{ rabbitmqctl -q add_vhost smssender_tests && rabbitmqctl -q set_permissions -p smssender_tests guest '.*' '.*' '.*'; }
 
 mkdir -p .run
 # The SMSC stand-in: accepts system_id talneren with password smpp-secret, refuses 79990000000.

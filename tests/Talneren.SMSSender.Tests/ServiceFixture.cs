@@ -26,7 +26,8 @@ namespace Talneren.SMSSender.Tests
 
     /// <summary>
     /// The service as the program starts it, on Kestrel, over real PostgreSQL and RabbitMQ (started
-    /// by deps.sh), with its own SMSC and gateway stand-ins and a queue that sees what it publishes.
+    /// by deps.sh, the tests in a RabbitMQ virtual host of their own), with its own SMSC and gateway
+    /// stand-ins and a queue that sees what it publishes.
     /// OpenSSL reads SSL_CERT_FILE from the environment that deps.sh exports, so the gateway stand-in
     /// here reuses the certificate kept there.
     /// </summary>
@@ -69,8 +70,9 @@ namespace Talneren.SMSSender.Tests
             Environment.SetEnvironmentVariable("NO_PROXY", "localhost,127.0.0.1");
             Environment.SetEnvironmentVariable("ConnectionStrings__SmsSender", Database + "smssender_tests");
             Environment.SetEnvironmentVariable("RMQ_QUEUE_SMS", "talneren.smssender.tests.sms");
+            Environment.SetEnvironmentVariable("RMQ_VIRTUAL_HOST", "smssender_tests");
 
-            _rabbit = new ConnectionFactory { HostName = "127.0.0.1" }.CreateConnection();
+            _rabbit = new ConnectionFactory { HostName = "127.0.0.1", VirtualHost = "smssender_tests" }.CreateConnection();
             _channel = _rabbit.CreateModel();
             // Requests left by an earlier run name providers of the dropped database.
             _channel.QueueDelete("talneren.smssender.tests.sms");
