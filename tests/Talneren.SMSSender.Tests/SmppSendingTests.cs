@@ -2,11 +2,14 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.Extensions.DependencyInjection;
 using Talneren.SMSSender.Constants;
 using Talneren.SMSSender.Data.Model;
+using Talneren.SMSSender.Domain.Interfaces;
 using Talneren.SMSSender.IntegrationEvents.Sms;
 using Talneren.SMSSender.ServiceIntegration.Dtos;
 using Talneren.SMSSender.ServiceIntegration.Services;
+using Talneren.SMSSender.SmppSender.Core;
 using Xunit;
 
 namespace Talneren.SMSSender.Tests
@@ -127,6 +130,22 @@ namespace Talneren.SMSSender.Tests
             await _providers.EditSmsProvider(provider);
             ServiceFixture.WaitFor(() => _service.Logs(provider.Id).Skip(2).Take(3).SequenceEqual(new[] { "Closed", "Connecting", "Closed" }), "the refused bind to be logged");
             Assert.Contains("bind_transceiver system_id=talneren refused", _service.SmscLog);
+        }
+
+        [Fact]
+        public async Task ALogRowThatCannotBeStoredDoesNotHoldUpTheNextOnes()
+        {
+            var provider = ServiceFixture.Provider();
+            provider.Active = false;
+            await _providers.AddSmsProvider(provider);
+
+            // The connections opened at start share their handlers' unit of work, as these calls do;
+            // a deleted provider's connection logs its close after the row is gone.
+            using var scope = _service.Services.CreateScope();
+            var callbacks = scope.ServiceProvider.GetRequiredService<ISMSCallbackService>();
+            await callbacks.WriteConnectionLog(Guid.NewGuid(), ConnectionState.Closed);
+            await callbacks.WriteConnectionLog(provider.Id, ConnectionState.Closed);
+            Assert.Equal(new[] { "Closed" }, _service.Logs(provider.Id));
         }
     }
 }

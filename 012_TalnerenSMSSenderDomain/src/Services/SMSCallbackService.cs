@@ -161,6 +161,7 @@ namespace Talneren.SMSSender.Domain.Services
         /// </summary>
         public async Task WriteConnectionLog(Guid connectionId, ConnectionState state)
         {
+            SmppSmsProviderLog providerLog = null;
             try
             {
                 lock (_locker)
@@ -169,14 +170,15 @@ namespace Talneren.SMSSender.Domain.Services
                     // match ConnectionState.
                     string message = SmsConstants.ConnectionState[(int)state];
 
-                    _smppSmsProviderLogRepository.Create(new SmppSmsProviderLog
+                    providerLog = new SmppSmsProviderLog
                     {
                         Id = Guid.NewGuid(),
                         ProviderId = connectionId,
                         Time = DateTime.UtcNow,
                         Message = message,
                         IsConnectionOpened = state == SmppSender.Core.ConnectionState.Connected
-                    });
+                    };
+                    _smppSmsProviderLogRepository.Create(providerLog);
 
                     // Saves the whole unit of work, including any other pending changes it holds.
                     _unitOfWork.Save();
@@ -185,7 +187,11 @@ namespace Talneren.SMSSender.Domain.Services
             catch (Exception e)
             {
                     // Errors are logged and swallowed, so a failed log write never stops the
-                    // connection handling that called it.
+                    // connection handling that called it; the unsaved entry is dropped, or every
+                    // later save of the shared unit of work would fail on it too.
+                    if (providerLog != null)
+                        lock (_locker)
+                            _smppSmsProviderLogRepository.Detach(providerLog);
                     log.Error("Error in SMS sending status: \nException: ", e.Message);
             }
         }
