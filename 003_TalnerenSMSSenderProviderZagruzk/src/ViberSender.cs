@@ -1,6 +1,7 @@
 using Talneren.SMSSender.Application.Client;
 using Talneren.SMSSender.IntegrationEvents.Viber;
 using System;
+using static Talneren.SMSSender.Provider.Zagruzka.ZagruzkaSmsService;
 
 namespace Talneren.Sender.Zagruzka
 {
@@ -35,11 +36,6 @@ namespace Talneren.Sender.Zagruzka
             {
                 return ex.Message;
             }
-        }
-
-        private static string Encode(string value)
-        {
-            return string.IsNullOrEmpty(value) ? string.Empty : Uri.EscapeDataString(value);
         }
     }
 }

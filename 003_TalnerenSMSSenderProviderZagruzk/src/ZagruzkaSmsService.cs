@@ -59,7 +59,7 @@ namespace Talneren.SMSSender.Provider.Zagruzka
             return url;
         }
 
-        private static string Encode(string value)
+        internal static string Encode(string value)
         {
             return string.IsNullOrEmpty(value) ? string.Empty : Uri.EscapeDataString(value);
         }
