@@ -3,6 +3,8 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using Talneren.SMSSender.SmppSender.Bulk;
 using Talneren.SMSSender.SmppSender.Connection;
 using Talneren.SMSSender.SmppSender.Core;
@@ -12,8 +14,9 @@ using Xunit;
 namespace Talneren.SMSSender.Tests
 {
     /// <summary>
-    /// SmppConnection's reconnect rule: the wait after each close grows by two seconds from three. It runs
-    /// in the service's collection, apart from the service's start, which would hold up its timers.
+    /// SmppConnection's reconnect rule: the wait after each close grows by two seconds from three; and its
+    /// Dispose, which ends the queues. It runs in the service's collection, apart from the service's start,
+    /// which would hold up its timers.
     /// </summary>
     [Collection("Service")]
     public class ReconnectTests
@@ -48,6 +51,30 @@ namespace Talneren.SMSSender.Tests
                 .Select(p => p.next.Time - p.closed.Time).ToArray();
             Assert.True(waits[0].TotalSeconds >= 2.9, $"first wait {waits[0]}");
             Assert.True((waits[1] - waits[0]).TotalSeconds >= 1.8, $"second wait {waits[1]} after a first of {waits[0]}");
+        }
+
+        [Fact]
+        public void DisposeEndsTheQueuesOfMessagesLeftUnsent()
+        {
+            var connection = ConnectionDisposedWithQueuedMessages();
+            Thread.Sleep(1000);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.False(connection.IsAlive, "the disposed connection's queue loops still run");
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference ConnectionDisposedWithQueuedMessages()
+        {
+            var connection = new SmppConnection(Guid.NewGuid(), new SmppConnectionProperties
+                { Host = "127.0.0.1", Port = ServiceFixture.SmscPort, SystemId = "talneren", Password = "smpp-secret" }, new SmsBulkStopper());
+            connection.Open();
+            ServiceFixture.WaitFor(() => connection.State == ConnectionState.Connected, "the bind");
+            connection.SendMessage(Guid.NewGuid(), "79000000001", "first", "Talneren");
+            connection.SendMessage(Guid.NewGuid(), "79000000002", "second", "Talneren");
+            connection.Dispose();
+            return new WeakReference(connection);
         }
     }
 }

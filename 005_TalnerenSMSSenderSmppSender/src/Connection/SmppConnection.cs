@@ -153,10 +153,13 @@ namespace Talneren.SMSSender.SmppSender.Connection
         private void CreateConsumer()
         {
             // Starts a reader only when none exists or the last one ended, so the channel never
-            // has two readers.
-            if (_consumerTask == null || _consumerTask.IsCompleted)
+            // has two readers; the lock keeps a connect event and a SendMessage from both starting one.
+            lock (_sendChannel)
             {
-                _consumerTask = CreateConsumerChannel();
+                if (_consumerTask == null || _consumerTask.IsCompleted)
+                {
+                    _consumerTask = CreateConsumerChannel();
+                }
             }
         }
 
@@ -385,6 +388,10 @@ namespace Talneren.SMSSender.SmppSender.Connection
             }
 
             _smppClient.Dispose();
+
+            // Completing both queues ends the consumer and holding loops; messages still queued are dropped.
+            _sendChannel.Writer.TryComplete();
+            _notSendedChannel.Writer.TryComplete();
 
             GC.SuppressFinalize(this);
         }
