@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -49,6 +50,22 @@ namespace Talneren.SMSSender.Tests
                 Assert.False(db.SmppSMSProviders.Any(p => p.Id == provider.Id));
             Assert.Null(_service.Services.GetRequiredService<ActiveSmppConnections>().Get(provider.Id));
             ServiceFixture.WaitFor(() => _service.SmscLog.Count(l => l == "unbind") > unbinds, "the connection to close");
+        }
+
+        [Fact]
+        public async Task RequestsCarryTheTokenTheClientWasGiven()
+        {
+            using var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:5189/");
+            listener.Start();
+            var received = listener.GetContextAsync();
+            // The client blocks until it has the reply, so it runs on a thread of its own.
+            var sent = Task.Run(() => new ProviderServices("http://127.0.0.1:5189", "crm-token").AddSmsProvider(ServiceFixture.Provider()));
+
+            var context = await received;
+            context.Response.Close();
+            await sent;
+            Assert.Equal("Bearer crm-token", context.Request.Headers["Authorization"]);
         }
 
         [Fact]

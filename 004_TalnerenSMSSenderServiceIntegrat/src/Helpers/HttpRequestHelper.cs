@@ -12,6 +12,10 @@ namespace Talneren.SMSSender.ServiceIntegration.Helpers
             var httpWebRequest = (HttpWebRequest)WebRequest.Create(serviceAddress);
             httpWebRequest.Method = method;
             httpWebRequest.ContentType = "application/json";
+            if (serviceToken != null)
+            {
+                httpWebRequest.Headers.Add(HttpRequestHeader.Authorization, "Bearer " + serviceToken);
+            }
 
             // The body is written only for POST. For any other method it is ignored and the
             // request stream is never opened.

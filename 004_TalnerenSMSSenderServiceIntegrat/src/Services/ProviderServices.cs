@@ -27,7 +27,7 @@ namespace Talneren.SMSSender.ServiceIntegration.Services
         public async Task<string> AddSmsProvider(SmsProviderDto provider)
         {
             var json = JsonConvert.SerializeObject(provider);
-            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/ServiceProvider/create", null, json);
+            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/ServiceProvider/create", this._serviceToken, json);
 
             return await this._httpClientHelper.GetResult(httpWebRequest);
         }
@@ -35,7 +35,7 @@ namespace Talneren.SMSSender.ServiceIntegration.Services
         public async Task<string> EditSmsProvider(SmsProviderDto provider)
         {
             var json = JsonConvert.SerializeObject(provider);
-            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/ServiceProvider/edit", null, json);
+            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/ServiceProvider/edit", this._serviceToken, json);
 
             return await this._httpClientHelper.GetResult(httpWebRequest);
         }
@@ -45,7 +45,7 @@ namespace Talneren.SMSSender.ServiceIntegration.Services
             // A Guid serialises to a quoted JSON string, so the body is the bare id string rather
             // than an object.
             var json = JsonConvert.SerializeObject(providerId);
-            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/ServiceProvider/delete", null, json);
+            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/ServiceProvider/delete", this._serviceToken, json);
 
             return await this._httpClientHelper.GetResult(httpWebRequest);
         }
@@ -53,7 +53,7 @@ namespace Talneren.SMSSender.ServiceIntegration.Services
         public async Task<List<SmsProviderDto>> GetSmsProviders()
         {
             // Only POST writes a body, so null is passed for it here.
-            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/ServiceProvider",null, null, "GET");
+            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/ServiceProvider", this._serviceToken, null, "GET");
 
             // The reply is parsed as a JSON array. A literal JSON null reply yields null, not an
             // empty list.

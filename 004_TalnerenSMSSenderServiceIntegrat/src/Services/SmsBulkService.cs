@@ -30,7 +30,7 @@ namespace Talneren.SMSSender.ServiceIntegration.Services
         {
             // The body is the bare Guid as a JSON string, not an object wrapping it.
             var json = JsonConvert.SerializeObject(bulkId);
-            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/SmsBulk/stopbulk", null, json);
+            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/SmsBulk/stopbulk", this._serviceToken, json);
 
             return await this._httpClientHelper.GetResult(httpWebRequest);
         }
