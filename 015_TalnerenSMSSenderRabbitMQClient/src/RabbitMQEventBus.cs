@@ -64,8 +64,8 @@ namespace Talneren.SMSSender.RabbitMQ.Client
             // retries or throw.
             var smsBus = new EventBusRabbitMq.EventBusRabbitMq(rmqOptions);
             // The same instance is also stored as "Sms" below, so it is shared by both
-            // registrations and disposed by whichever owner disposes it.
-            services.AddSingleton<IEventBus, EventBusRabbitMq.EventBusRabbitMq>(sp => smsBus);
+            // registrations; registered as an instance, it is disposed by the holder alone.
+            services.AddSingleton<IEventBus>(smsBus);
 
             // These two extra buses are built only when RabbitMQEventBuses is first resolved, each
             // opening its own connection.

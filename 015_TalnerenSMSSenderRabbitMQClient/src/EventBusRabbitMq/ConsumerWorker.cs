@@ -51,7 +51,7 @@ namespace Talneren.SMSSender.RabbitMQ.Client.EventBusRabbitMq
         private void ProcessEvent(string eventName, ReadOnlySpan<byte> body)
         {
             // Messages whose routing key has no handler, and bodies that fail to deserialize or
-            // are null, are still acked and so dropped.
+            // are null, are still acked and so dropped; a body that fails to deserialize is logged.
             if (_eventHandlers.TryGetValue(eventName, out var handler))
             {
                 IEvent @event;
@@ -63,8 +63,9 @@ namespace Talneren.SMSSender.RabbitMQ.Client.EventBusRabbitMq
                     // JsonOptions is not used here.
                     @event = (IEvent) JsonConvert.DeserializeObject(bodyAsString, handler.EventType);
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    _logger.LogError(e, "The body of {EventName} could not be read as {EventType}", eventName, handler.EventType);
                     return;
                 }
 

@@ -71,7 +71,7 @@ namespace Talneren.SMSSender.RabbitMQ.Client.EventBusRabbitMq
                     
                     _publisher = new Publisher(_connection, _options.ExchangeName, _options.QueueName);
                     // If the consumer fails to set up, the connection and publisher just created
-                    // are not disposed before the exception propagates.
+                    // are disposed below before the exception propagates.
                     _consumer = new Consumer(_connection, _options.ExchangeName, _options.QueueName, _logger, _options.StrictConsumeOrder);
                     return;
                 }
@@ -90,6 +90,7 @@ namespace Talneren.SMSSender.RabbitMQ.Client.EventBusRabbitMq
                 catch (Exception e)
                 {
                     _logger.LogCritical(e, "Unknown error");
+                    DisposeAll();
                     throw;
                 }
             }
