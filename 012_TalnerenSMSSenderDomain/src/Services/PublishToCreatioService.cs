@@ -22,6 +22,7 @@ namespace Talneren.SMSSender.Domain.Services
         private readonly IRepository<SmppSmsProviderLog> _smsProviderLogRepository;
         private readonly IRepository<SMSMessage> _smsMessageRepository;
         private readonly IUnitOfWork _unitOfWork;
+        private readonly NLog.Logger _log;
         public PublishToCreatioService(RabbitMQEventBuses rabbitMQEventBuses,
             IEntityEventMapper entityEventMapper,
             IRepository<SmppSmsProviderLog> smsProviderLogRepository,
@@ -33,6 +34,7 @@ namespace Talneren.SMSSender.Domain.Services
             _smsProviderLogRepository = smsProviderLogRepository;
             _smsMessageRepository = smsMessageRepository;
             _unitOfWork = unitOfWork;
+            _log = NLog.LogManager.GetCurrentClassLogger();
         }
 
         /// <summary>
@@ -71,9 +73,9 @@ namespace Talneren.SMSSender.Domain.Services
                     await _unitOfWork.SaveAsync();
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                _log.Error("Sending provider logs to creatio failed: " + "\n" + $"Exception:{e.Message}");
             }
         }
 
@@ -117,9 +119,9 @@ namespace Talneren.SMSSender.Domain.Services
                     await _unitOfWork.SaveAsync();
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                _log.Error("Sending SMS statuses to creatio failed: " + "\n" + $"Exception:{e.Message}");
             }
         }
     }

@@ -192,7 +192,7 @@ namespace Talneren.SMSSender.Domain.Services
                     if (providerLog != null)
                         lock (_locker)
                             _smppSmsProviderLogRepository.Detach(providerLog);
-                    log.Error("Error in SMS sending status: \nException: ", e.Message);
+                    log.Error("Error in SMS sending status: " + "\n" + $"Exception:{e.Message}");
             }
         }
     }

@@ -12,9 +12,10 @@ namespace Talneren.SMSSender.Domain.Services
         private readonly ISmsService _smsService;
         private readonly IConfiguration _configuration;
 
-        public SmsHttpSenderService(ISmsService smsService)
+        public SmsHttpSenderService(ISmsService smsService, IConfiguration configuration)
         {
             _smsService = smsService;
+            _configuration = configuration;
         }
 
         /// <summary>
