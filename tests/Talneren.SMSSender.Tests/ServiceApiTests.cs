@@ -4,8 +4,10 @@ using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
+using Talneren.SMSSender.Data.Model;
 using Talneren.SMSSender.ServiceIntegration.Services;
 using Talneren.SMSSender.SmppSender.Connection;
 using Xunit;
@@ -50,6 +52,21 @@ namespace Talneren.SMSSender.Tests
                 Assert.False(db.SmppSMSProviders.Any(p => p.Id == provider.Id));
             Assert.Null(_service.Services.GetRequiredService<ActiveSmppConnections>().Get(provider.Id));
             ServiceFixture.WaitFor(() => _service.SmscLog.Count(l => l == "unbind") > unbinds, "the connection to close");
+        }
+
+        [Fact]
+        public async Task SenderNameSavedWithItsProviderIsAmongTheProvidersSenderNames()
+        {
+            var provider = ServiceFixture.Provider();
+            provider.Active = false;
+            await _providers.AddSmsProvider(provider);
+            using (var db = _service.Db())
+            {
+                db.SmppSenderName.Add(new SmppSenderName { Id = Guid.NewGuid(), Name = "Talneren", Provider = db.SmppSMSProviders.Single(p => p.Id == provider.Id) });
+                db.SaveChanges();
+            }
+            using (var db = _service.Db())
+                Assert.Equal("Talneren", db.SmppSMSProviders.Include(p => p.SmppSenderNames).Single(p => p.Id == provider.Id).SmppSenderNames.Single().Name);
         }
 
         [Fact]

@@ -28,9 +28,9 @@ namespace Talneren.SMSSender.Data.Context
 
 		/// <summary>
 		/// Options are normally supplied by dependency injection. The null default exists only so
-		/// the class can be constructed without arguments.
+		/// the class can be constructed without arguments, with empty options in its place.
 		/// </summary>
-		public ApplicationContext(DbContextOptions<ApplicationContext> options = null) : base(options)
+		public ApplicationContext(DbContextOptions<ApplicationContext> options = null) : base(options ?? new DbContextOptions<ApplicationContext>())
 		{ }
 
 		protected override void OnModelCreating(ModelBuilder modelBuilder)

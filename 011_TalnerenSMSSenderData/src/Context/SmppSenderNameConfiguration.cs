@@ -15,8 +15,9 @@ namespace Talneren.SMSSender.Data.Context
             builder.HasKey(p => p.Id);
             //Markkng the Name field as Required
             builder.Property(p => p.Name).IsRequired();
-            // Deleting a provider deletes its sender names with it.
-            builder.HasOne(p => p.Provider).WithMany().OnDelete(DeleteBehavior.Cascade);
+            // Deleting a provider deletes its sender names with it. The provider's SmppSenderNames
+            // collection is the other side of the same ProviderId link.
+            builder.HasOne(p => p.Provider).WithMany(p => p.SmppSenderNames).OnDelete(DeleteBehavior.Cascade);
         }
     }
 }

@@ -245,21 +245,14 @@ namespace Talneren.SMSSender.Data.Migrations
                         .IsRequired()
                         .HasColumnType("text");
 
-                    // A sender name carries two nullable foreign keys to SmppSMSProviders.
-                    // ProviderId backs the Provider navigation. SmppSMSProviderId is a shadow key
-                    // behind the provider's SmppSenderNames collection. The two columns are set
-                    // independently.
+                    // ProviderId backs both the Provider navigation and the provider's
+                    // SmppSenderNames collection.
                     b.Property<Guid?>("ProviderId")
-                        .HasColumnType("uuid");
-
-                    b.Property<Guid?>("SmppSMSProviderId")
                         .HasColumnType("uuid");
 
                     b.HasKey("Id");
 
                     b.HasIndex("ProviderId");
-
-                    b.HasIndex("SmppSMSProviderId");
 
                     // The table name is singular, matching the SmppSenderName DbSet in
                     // ApplicationContext. Renaming that property or adding explicit configuration
@@ -596,16 +589,10 @@ namespace Talneren.SMSSender.Data.Migrations
 
             modelBuilder.Entity("Talneren.SMSSender.Data.Model.SmppSenderName", b =>
                 {
-                    // Only the ProviderId relationship cascades. The SmppSenderNames relationship
-                    // below declares no delete behaviour.
                     b.HasOne("Talneren.SMSSender.Data.Model.SmppSMSProvider", "Provider")
-                        .WithMany()
+                        .WithMany("SmppSenderNames")
                         .HasForeignKey("ProviderId")
                         .OnDelete(DeleteBehavior.Cascade);
-
-                    b.HasOne("Talneren.SMSSender.Data.Model.SmppSMSProvider", null)
-                        .WithMany("SmppSenderNames")
-                        .HasForeignKey("SmppSMSProviderId");
 
                     b.Navigation("Provider");
                 });
@@ -623,8 +610,7 @@ namespace Talneren.SMSSender.Data.Migrations
                     b.Navigation("Provider");
                 });
 
-            // The inverse collection is declared on its own here because the relationship at 555
-            // has no navigation on the sender-name side.
+            // The inverse collection of the sender names' Provider navigation.
             modelBuilder.Entity("Talneren.SMSSender.Data.Model.SmppSMSProvider", b =>
                 {
                     b.Navigation("SmppSenderNames");
