@@ -18,9 +18,10 @@ namespace Talneren.Sender.Macros
         {
             if (_macroses == null)
             {
-                _macroses = new Dictionary<string, IMacros>();
-                // The cache is static, so the first call fills it for every instance. There is no
-                // lock, so concurrent first calls can race on the shared dictionary.
+                var macroses = new Dictionary<string, IMacros>();
+                // The cache is static, so the first call fills it for every instance. Each call
+                // fills a dictionary of its own and shares it only when full, so concurrent first
+                // calls never see it half filled.
                 var callingAssembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(x => x.FullName.Contains("Terrasoft.Configuration"));
                 if (callingAssembly != null)
                 {
@@ -38,7 +39,7 @@ namespace Talneren.Sender.Macros
                             IMacros obj = Activator.CreateInstance(mytype, constructorParams) as IMacros;
                             if (obj != null)
                             {
-                                _macroses?.Add(mytype.Name, obj);
+                                macroses.Add(mytype.Name, obj);
                             }
 
                         }
@@ -48,6 +49,7 @@ namespace Talneren.Sender.Macros
                         }
                     }
                 }
+                _macroses = macroses;
             }
 
             // A name that is unknown, or whose type failed to construct, gives null rather than an

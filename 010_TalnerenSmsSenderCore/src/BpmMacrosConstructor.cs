@@ -45,7 +45,8 @@ namespace Talneren.SmsSender.Core
 		{
 			var batchParsed = new Dictionary<Guid, string>();
 			string whiteSpace = " ";
-			string idName = columnNames["Id"];
+			// With no record ids no batch is queried and the map stays empty; so do the results.
+			columnNames.TryGetValue("Id", out string idName);
 
 			foreach (Entity entity in entities)
 			{

@@ -59,6 +59,7 @@ namespace Talneren.SmsSender.Core
 				}
 				catch (Exception)
 				{
+					throw;
 				}
 			}
 		}

@@ -22,11 +22,11 @@ namespace Talneren.SmsSender.Core
 
 		public IMacros GetMacros(string name)
 		{
-			// Filling is not synchronized, so concurrent first calls can each build and assign
-			// their own dictionary.
+			// Concurrent first calls can each build their own dictionary; each is assigned only when
+			// full, so no caller sees it half filled.
 			if (_macroses == null)
 			{
-				_macroses = new Dictionary<string, IMacros>();
+				var macroses = new Dictionary<string, IMacros>();
 				var assembly = AppDomain.CurrentDomain.GetAssemblies()
 					.FirstOrDefault(x => x.FullName.Contains("Terrasoft.Configuration"));
 
@@ -47,7 +47,7 @@ namespace Talneren.SmsSender.Core
 							{
 								// Keys are simple type names, so two handler types with the same
 								// name make Add throw. The catch then skips the second one.
-								_macroses?.Add(macrosType.Name, item);
+								macroses.Add(macrosType.Name, item);
 							}
 						}
 						catch (Exception)
@@ -55,6 +55,7 @@ namespace Talneren.SmsSender.Core
 						}
 					}
 				}
+				_macroses = macroses;
 			}
 			// Returns null for an unknown name, or when no configuration assembly is loaded. In
 			// that case the empty cache stays in place and is never refilled.

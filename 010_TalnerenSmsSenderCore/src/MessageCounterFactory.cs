@@ -10,11 +10,11 @@ namespace Talneren.SmsSender.Core
 	/// </summary>
 	public static class MessageCounterFactory
 	{
-		private static readonly IDictionary<Guid, MessageCounter> Counters = new ConcurrentDictionary<Guid, MessageCounter>();
+		private static readonly ConcurrentDictionary<Guid, MessageCounter> Counters = new ConcurrentDictionary<Guid, MessageCounter>();
 
 		/// <summary>
 		/// Returns the existing counter or registers a new one. Two callers racing on a new id can
-		/// both miss the lookup, and the second Add then throws because the key already exists.
+		/// both miss the lookup; GetOrAdd then gives both the counter registered first.
 		/// </summary>
 		public static MessageCounter GetCounter(Guid bulkId) 
 		{
@@ -23,8 +23,7 @@ namespace Talneren.SmsSender.Core
 				return counter;
 			}
 			var newCounter = new MessageCounter();
-			Counters.Add(bulkId, newCounter);
-			return newCounter;
+			return Counters.GetOrAdd(bulkId, newCounter);
 		}
 	}
 }
