@@ -41,7 +41,7 @@ namespace Talneren.SMSSender.Constants
             public static readonly Guid Viber = new Guid("93CF5360-07C1-4BF6-9A2B-224301D50456");
         }
 
-        public static class GetProtocol
+        public static class Protocol
         {
             public static readonly Guid Http = new Guid("67a0e903-bdeb-4d8a-a884-37c9a18051d3");
             public static readonly Guid Smpp = new Guid("8ef33704-59e5-4d0e-90e8-20b0d0f80983");

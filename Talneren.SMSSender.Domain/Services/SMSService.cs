@@ -73,7 +73,7 @@ namespace Talneren.SMSSender.Domain.Services
             
             // Anything that is not HTTP is treated as SMPP, which then needs SmppSMSProviderId
             // set.
-            if (sendSmsEvent.SmsSenderProtocolId == GetProtocol.Http)
+            if (sendSmsEvent.SmsSenderProtocolId == Protocol.Http)
             {
                 await _httpSmsSenderService.SendMessage(sendSmsEvent);
             }

@@ -40,7 +40,7 @@ namespace Talneren.SMSSender.Tests
             Phone = "79000000001",
             MessageText = "Hello " + Guid.NewGuid(),
             BulkId = Guid.NewGuid(),
-            SmsSenderProtocolId = SmsConstants.GetProtocol.Http,
+            SmsSenderProtocolId = SmsConstants.Protocol.Http,
             HttpProviderName = gateway
         };
 

@@ -45,7 +45,7 @@ namespace Talneren.SMSSender.Tests
             SourceAddress = "Talneren",
             BulkId = bulkId ?? Guid.NewGuid(),
             SmppSMSProviderId = providerId,
-            SmsSenderProtocolId = SmsConstants.GetProtocol.Smpp
+            SmsSenderProtocolId = SmsConstants.Protocol.Smpp
         };
 
         private SMSMessage Message(Guid id)
