@@ -41,8 +41,8 @@ namespace Talneren.SMSSender.Provider.Zagruzka
                 else
                     return new SendSmsResult() { Success = false, ErrorFromResponse = result };
             }
-            catch (System.Exception ex)
-            {                
+            catch (Exception ex)
+            {
                 return new SendSmsResult() { Success = false, ErrorFromException = ex.Message };
             }
         }
