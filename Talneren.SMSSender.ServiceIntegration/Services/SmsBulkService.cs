@@ -14,13 +14,13 @@ namespace Talneren.SMSSender.ServiceIntegration.Services
     {
         private readonly string _serviceAddress;
         private readonly string _serviceToken;
-        private readonly HttpRequestHelper _httpClientHelper;
+        private readonly HttpRequestHelper _httpRequestHelper;
 
         public SmsBulkService(string serviceAddress, string serviceToken = null)
         {
             this._serviceAddress = serviceAddress;
             this._serviceToken = serviceToken;
-            this._httpClientHelper = new HttpRequestHelper();
+            this._httpRequestHelper = new HttpRequestHelper();
         }
 
         /// <summary>
@@ -30,9 +30,9 @@ namespace Talneren.SMSSender.ServiceIntegration.Services
         {
             // The body is the bare Guid as a JSON string, not an object wrapping it.
             var json = JsonConvert.SerializeObject(bulkId);
-            var httpWebRequest = await this._httpClientHelper.GetRequest($"{this._serviceAddress}/api/SmsBulk/stopbulk", this._serviceToken, json);
+            var httpWebRequest = await this._httpRequestHelper.GetRequest($"{this._serviceAddress}/api/SmsBulk/stopbulk", this._serviceToken, json);
 
-            return await this._httpClientHelper.GetResult(httpWebRequest);
+            return await this._httpRequestHelper.GetResult(httpWebRequest);
         }
     }
 }
