@@ -43,7 +43,7 @@ namespace Talneren.SMSSender.SmppSender.Connection
         /// Holding queue for messages taken while not connected; its loop writes them back to the
         /// send queue.
         /// </summary>
-        private readonly Channel<SmsBulkMessage> _notSendedChannel;
+        private readonly Channel<SmsBulkMessage> _notSentChannel;
 
         private SmsBulkStopper _smsBulkStopper;
 
@@ -57,7 +57,7 @@ namespace Talneren.SMSSender.SmppSender.Connection
             // Both channels are unbounded, so writes never wait. That is why the WriteAsync
             // results below are not awaited.
             _sendChannel = Channel.CreateUnbounded<SmsBulkMessage>();
-            _notSendedChannel = Channel.CreateUnbounded<SmsBulkMessage>();
+            _notSentChannel = Channel.CreateUnbounded<SmsBulkMessage>();
 
             _smsBulkStopper = smsBulkStopper;
 
@@ -92,7 +92,7 @@ namespace Talneren.SMSSender.SmppSender.Connection
 
             // The holding loop starts once per connection and runs for its whole life; it is not
             // awaited.
-            CreateNotSendedChannel().ConfigureAwait(false);
+            CreateNotSentChannel().ConfigureAwait(false);
         }
 
         private void SmppClient_MessageSent(object sender, MessageEventArgs e)
@@ -171,10 +171,9 @@ namespace Talneren.SMSSender.SmppSender.Connection
 
             await foreach (var message in _sendChannel.Reader.ReadAllAsync())
             {
-                // CheckBulkStopped returns true when the message may go. A message of a paused
-                // bulk is read and dropped here, so resuming that bulk later does not bring it
-                // back.
-                if (CheckBulkStopped(message))
+                // A message of a paused bulk is read and dropped here, so resuming that bulk later
+                // does not bring it back.
+                if (IsBulkNotStopped(message))
                 {
                     if (State == ConnectionState.Connected)
                     {
@@ -187,13 +186,13 @@ namespace Talneren.SMSSender.SmppSender.Connection
                     {
                         // Connection lost after the message was queued: it goes to the holding
                         // queue instead of being sent.
-                        _notSendedChannel.Writer.WriteAsync(message);
+                        _notSentChannel.Writer.WriteAsync(message);
                     }
                 }
             }
         }
 
-        private bool CheckBulkStopped(SmsBulkMessage message)
+        private bool IsBulkNotStopped(SmsBulkMessage message)
         {
             if (!message.BulkId.HasValue)
             {
@@ -208,11 +207,11 @@ namespace Talneren.SMSSender.SmppSender.Connection
             return true;
         }
 
-        private async Task CreateNotSendedChannel()
+        private async Task CreateNotSentChannel()
         {
             await Task.Delay(1).ConfigureAwait(false);
 
-            await foreach (var message in _notSendedChannel.Reader.ReadAllAsync())
+            await foreach (var message in _notSentChannel.Reader.ReadAllAsync())
             {
                 // Each held message waits twice the period, e.g. 200 ms at MaxSpeed 10. It then
                 // rejoins the tail of the send queue, and cycles until the connection is up again.
@@ -233,7 +232,7 @@ namespace Talneren.SMSSender.SmppSender.Connection
                 // Without an error handler, send exceptions are swallowed.
                 if (_errorHandler != null)
                 {
-                    _errorHandler?.Handle(this, new SendingError(e, message), message.UserMessageReference);
+                    _errorHandler.Handle(this, new SendingError(e, message), message.UserMessageReference);
                 }
             }
         }
@@ -391,7 +390,7 @@ namespace Talneren.SMSSender.SmppSender.Connection
 
             // Completing both queues ends the consumer and holding loops; messages still queued are dropped.
             _sendChannel.Writer.TryComplete();
-            _notSendedChannel.Writer.TryComplete();
+            _notSentChannel.Writer.TryComplete();
 
             GC.SuppressFinalize(this);
         }

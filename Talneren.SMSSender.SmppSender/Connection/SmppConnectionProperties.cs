@@ -203,12 +203,12 @@ namespace Talneren.SMSSender.SmppSender.Connection
         public InterfaceVersion Version { get; set; }
 
         /// <summary>
-        /// Тип нумерации.
+        /// Индетификатор плана нумерации.
         /// </summary>
         public NumberingPlanIndicator Npi { get; set; }
 
         /// <summary>
-        /// Индетификатор плана нумерации.
+        /// Тип нумерации.
         /// </summary>
         public TypeOfNumber Ton { get; set; }
 
