@@ -28,10 +28,10 @@ namespace Talneren.SMSSender.Provider.Mts
             _webClient = webClient;
         }
 
-        public void SetAuthData(string log, string passw)
+        public void SetAuthData(string login, string password)
         {
-            login = log;
-            password = passw;
+            this.login = login;
+            this.password = password;
         }
 
         public SendSmsResult HttpSendSms(SmsInfo smsInfo)

@@ -21,10 +21,10 @@ namespace Talneren.SMSSender.Provider.Rapporto
         {
             return _webClient;
         }
-        public void SetAuthData(string log, string passw)
+        public void SetAuthData(string login, string password)
         {
-            login = log;
-            password = passw;
+            this.login = login;
+            this.password = password;
         }
         public SendSmsResult HttpSendSms(SmsInfo smsInfo)
         {

@@ -22,10 +22,10 @@ namespace Talneren.SMSSender.Provider.Zagruzka
             return _webClient;
         }
 
-        public void SetAuthData(string log, string passw)
+        public void SetAuthData(string login, string password)
         {
-            this.login = log;
-            this.password = passw;
+            this.login = login;
+            this.password = password;
         }
 
         public SendSmsResult SendSms(SmsInfo smsInfo)

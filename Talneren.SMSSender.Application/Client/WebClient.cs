@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 
@@ -18,8 +17,8 @@ namespace Talneren.SMSSender.Application.Client
 
             if (headers != null)
             {
-                // The cast reuses the collection overload, copying every header onto the request.
-                webRequest.Headers.Add((NameValueCollection)headers);
+                // The collection overload copies every header onto the request.
+                webRequest.Headers.Add(headers);
             }
 
             // GetResponse throws WebException on non-success status codes, so callers never see an

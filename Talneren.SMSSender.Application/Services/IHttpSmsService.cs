@@ -9,7 +9,7 @@ namespace Talneren.SMSSender.Application.Services
     {
         SendSmsResult HttpSendSms(SmsInfo smsInfo);
 
-        void SetAuthData(string log, string passw);
+        void SetAuthData(string login, string password);
 
         IWebClient GetWebClient();
     }

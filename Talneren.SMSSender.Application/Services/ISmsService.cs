@@ -11,7 +11,7 @@ namespace Talneren.SMSSender.Application.Services
         /// <summary>
         /// Credentials are stored for later SendSms calls, not sent immediately.
         /// </summary>
-        void SetAuthData(string log, string passw);
+        void SetAuthData(string login, string password);
 
         Client.IWebClient GetWebClient();
     }
