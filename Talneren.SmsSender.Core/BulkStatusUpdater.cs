@@ -1,7 +1,6 @@
 using System;
 using BPMSoft.Core;
 using BPMSoft.Core.DB;
-using Talneren.SmsSender.Core;
 
 namespace Talneren.SmsSender.Core
 {

@@ -32,7 +32,7 @@ namespace Talneren.SmsSender.Core
         /// International and Isdn, the same defaults as the optional parameters.
         /// </summary>
         public TextMessage ConstructBulkTextMessage(string text, BulkProperties bulkInfo, 
-            AudienceProperties audienceInfo, Guid ContactSmsId, TypeOfNumber? ton = TypeOfNumber.International, 
+            AudienceProperties audienceInfo, Guid contactSmsId, TypeOfNumber? ton = TypeOfNumber.International, 
             NumberingPlanIndicator? npi = NumberingPlanIndicator.Isdn)
         {
             // The fallbacks are applied twice because the base constructor ignores its arguments;
@@ -46,7 +46,7 @@ namespace Talneren.SmsSender.Core
                 Text = text,
                 Session = bulkInfo.Session,
                 Type = TextMessageType.Bulk,
-                ContactSmsId = ContactSmsId,
+                ContactSmsId = contactSmsId,
                 Ton = ton ?? TypeOfNumber.International,
                 Npi = npi ?? NumberingPlanIndicator.Isdn
             };

@@ -34,11 +34,11 @@ namespace Talneren.SmsSender.Core
 				{
 					update.Set("SmrProviderMessageId", Column.Parameter(providerMessageId));
 				}
-      return update
-        .Where("Id").IsEqual(Column.Parameter(contactSmsId))
-        .And("SmrStatusId")
-        .IsNotEqual(Column.Parameter(BpmConstants.SmsStatus.Delivered))
-        .Execute();
+				return update
+					.Where("Id").IsEqual(Column.Parameter(contactSmsId))
+					.And("SmrStatusId")
+					.IsNotEqual(Column.Parameter(BpmConstants.SmsStatus.Delivered))
+					.Execute();
 			}
 		}
 
@@ -54,11 +54,11 @@ namespace Talneren.SmsSender.Core
 			{
 				update.Set("SmrProviderMessageId", Column.Parameter(providerMessageId));
 			}
-      return update
-        .Where("Id").IsEqual(Column.Parameter(audienceId))
-        .And("SmrStatusId")
-        .IsNotEqual(Column.Parameter(BpmConstants.SmsStatus.Delivered))
-        .Execute();
+			return update
+				.Where("Id").IsEqual(Column.Parameter(audienceId))
+				.And("SmrStatusId")
+				.IsNotEqual(Column.Parameter(BpmConstants.SmsStatus.Delivered))
+				.Execute();
 		}
 
 		/// <summary>
@@ -99,11 +99,11 @@ namespace Talneren.SmsSender.Core
 		/// </summary>
 		public void UpdateAudienceStatus(IList<Guid> audienceIds, Guid statusId) 
 		{
-			var portion = new List<Guid>(500);
+			var portion = new List<Guid>(BpmConstants.BatchQuerySize);
 			foreach (var item in audienceIds)
 			{
 				portion.Add(item);
-				if (portion.Count == 500)
+				if (portion.Count == BpmConstants.BatchQuerySize)
 				{
 					GetUpdateAudienceStatusQuery(portion, statusId).Execute();
 					portion.Clear();

@@ -14,6 +14,6 @@ namespace Talneren.SmsSender.Core.Enums.Smpp
 		Private = 0x09,
 		Ermes = 0x0A,
 		Internet = 0x0E,
-		WapClient = 0x012
+		WapClient = 0x12
 	}
 }
