@@ -15,10 +15,10 @@ namespace Talneren.SMSSender.Data.Context
         {
             //Declaring the primary key of the entity
             builder.HasKey(p => p.Id);
-            //Markkng the Name field as Required
+            //Marking the Name field as Required
             builder.Property(p => p.Name).IsRequired();
 
-            //It is possible to add seed data in table when useing Migration
+            //It is possible to add seed data in table when using Migration
             builder.HasData(new SmppNPI()
             {
                 Id = new Guid("22b580af-c52e-4fde-bb60-b5625a44e2cf"),

@@ -14,7 +14,7 @@ namespace Talneren.SMSSender.Data.Context
         {
             //Declaring the primary key of the entity
             builder.HasKey(p => p.Id);
-            //Markkng the Name field as Required
+            //Marking the Name field as Required
             builder.Property(p => p.Name).IsRequired();
             builder.Property(p => p.Host).IsRequired();
             builder.Property(p => p.Login).IsRequired();

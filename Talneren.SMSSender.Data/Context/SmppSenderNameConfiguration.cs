@@ -13,7 +13,7 @@ namespace Talneren.SMSSender.Data.Context
         {
             //Declaring the primary key of the entity
             builder.HasKey(p => p.Id);
-            //Markkng the Name field as Required
+            //Marking the Name field as Required
             builder.Property(p => p.Name).IsRequired();
             // Deleting a provider deletes its sender names with it. The provider's SmppSenderNames
             // collection is the other side of the same ProviderId link.

@@ -14,10 +14,10 @@ namespace Talneren.SMSSender.Data.Context
         {
             //Declaring the primary key of the entity
             builder.HasKey(p => p.Id);
-            //Markkng the Name field as Required
+            //Marking the Name field as Required
             builder.Property(p => p.Name).IsRequired();
 
-            //It is possible to add seed data in table when useing Migration
+            //It is possible to add seed data in table when using Migration
             builder.HasData(new SmppTON()
             {
                 Id = new Guid("4c9ee77f-6682-4d1a-be5d-8be37ebe4edb"),

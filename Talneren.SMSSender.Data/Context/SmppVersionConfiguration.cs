@@ -14,10 +14,10 @@ namespace Talneren.SMSSender.Data.Context
         {
             //Declaring the primary key of the entity
             builder.HasKey(p => p.Id);
-            //Markkng the Name field as Required
+            //Marking the Name field as Required
             builder.Property(p => p.Name).IsRequired();
 
-            //It is possible to add seed data in table when useing Migration
+            //It is possible to add seed data in table when using Migration
             builder.HasData(new SmppVersion()
             {
                 Id = new Guid("ceDD5987-96A7-450E-90F3-C70C9DE3FEB6"),

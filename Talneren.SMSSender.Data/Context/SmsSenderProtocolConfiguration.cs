@@ -14,10 +14,10 @@ namespace Talneren.SMSSender.Data.Context
         {
             //Declaring the primary key of the entity
             builder.HasKey(p => p.Id);
-            //Markkng the Name field as Required
+            //Marking the Name field as Required
             builder.Property(p => p.Name).IsRequired();
 
-            //It is possible to add seed data in table when useing Migration
+            //It is possible to add seed data in table when using Migration
             builder.HasData(new SmsSenderProtocol()
             {
                 Id = new Guid("67a0e903-bdeb-4d8a-a884-37c9a18051d3"),
