@@ -1,5 +1,4 @@
 using System;
-using Microsoft.Extensions.DependencyInjection;
 using Talneren.SMSSender.Domain.Interfaces;
 using Talneren.SMSSender.HttpSender.Handlers;
 

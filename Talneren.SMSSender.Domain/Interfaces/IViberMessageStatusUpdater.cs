@@ -8,7 +8,7 @@ namespace Talneren.SMSSender.Domain.Interfaces
     /// </summary>
     public interface IViberMessageStatusUpdater
     {
-        Task SetViderMessageSent(Guid messageId);
-        Task SetViderMessageError(Guid messageId, string errorMessage);
+        Task SetViberMessageSent(Guid messageId);
+        Task SetViberMessageError(Guid messageId, string errorMessage);
     }
 }

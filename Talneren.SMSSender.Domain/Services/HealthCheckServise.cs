@@ -28,13 +28,13 @@ namespace Talneren.SMSSender.Domain.Services
         {
             // GetEventBus is looked up by these exact names, so renaming a queue's bus requires
             // changing the string here too.
-            var bus1 = buses.GetEventBus("SmsStatusChanged");
-            var bus2 = buses.GetEventBus("Sms");
-            var bus3 = buses.GetEventBus("ProviderStatusChanged");
+            var smsStatusChangedBus = buses.GetEventBus("SmsStatusChanged");
+            var smsBus = buses.GetEventBus("Sms");
+            var providerStatusChangedBus = buses.GetEventBus("ProviderStatusChanged");
 
             // All three buses must be connected; one disconnected bus makes the whole check
             // Unhealthy.
-            if (bus1.IsConnected && bus2.IsConnected && bus3.IsConnected)
+            if (smsStatusChangedBus.IsConnected && smsBus.IsConnected && providerStatusChangedBus.IsConnected)
             {
                 return Task.FromResult(HealthCheckResult.Healthy());
             }

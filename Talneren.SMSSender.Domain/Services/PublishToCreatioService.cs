@@ -49,7 +49,7 @@ namespace Talneren.SMSSender.Domain.Services
 
             // Deferred query: mapping happens while iterating, so a mapping failure stops the loop
             // partway and the save below is skipped.
-            var svents = statuses.Select(l =>
+            var events = statuses.Select(l =>
             {
                 return _entityEventMapper.SmppConnectionStatusUpdated.MapperToEvent.Map<SmppConnectionStatusEvent>(l);
             });
@@ -58,7 +58,7 @@ namespace Talneren.SMSSender.Domain.Services
             {
                 if (eventBus.IsConnected)
                 {
-                    foreach (var @event in svents)
+                    foreach (var @event in events)
                     {
                         eventBus.Publish("ConnectionStatusEvent", @event);
 
@@ -89,7 +89,7 @@ namespace Talneren.SMSSender.Domain.Services
 
             var statuses = await _smsMessageRepository.GetByFilterAsync(s => (s.SentToCreatioTime == null || s.LastUpdatedTime > s.SentToCreatioTime) && s.SmsStatusId != SmsConstants.SmsStatus.New);
 
-            var svents = statuses.Select(s =>
+            var events = statuses.Select(s =>
             {
                 return _entityEventMapper.SmsStatusUpdated.MapperToEvent.Map<SmsStatusUpdatedEvent>(s);
             });
@@ -98,7 +98,7 @@ namespace Talneren.SMSSender.Domain.Services
             {
                 if (eventBus.IsConnected)
                 {
-                    foreach (var @event in svents)
+                    foreach (var @event in events)
                     {
                         eventBus.Publish("SmsStatusUpdatedEvent", @event);
 

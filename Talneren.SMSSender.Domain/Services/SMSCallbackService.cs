@@ -24,7 +24,7 @@ namespace Talneren.SMSSender.Domain.Services
 
         public SMSCallbackService(IRepository<SMSMessage> smsRepository, IUnitOfWork unitOfWork, IRepository<SmppSmsProviderLog> smppSmsProviderLogRepository)
         {
-            log =NLog.LogManager.GetCurrentClassLogger();
+            log = NLog.LogManager.GetCurrentClassLogger();
             _smsRepository = smsRepository;
             _unitOfWork = unitOfWork;
             _smppSmsProviderLogRepository = smppSmsProviderLogRepository;
@@ -100,15 +100,15 @@ namespace Talneren.SMSSender.Domain.Services
         {
             try
             {
-                var messages = await _smsRepository.GetItemByFilterAsync(sms => sms.Id == messageId);
+                var message = await _smsRepository.GetItemByFilterAsync(sms => sms.Id == messageId);
 
-                if (messages != null)
+                if (message != null)
                 {
-                    messages.ProviderMessageId = providerMessageId;
-                    messages.SentDate = DateTime.UtcNow;
-                    messages.SmsStatusId = SmsStatus.Sent;
-                    messages.LastUpdatedTime = DateTime.UtcNow;
-                    _smsRepository.Update(messages);
+                    message.ProviderMessageId = providerMessageId;
+                    message.SentDate = DateTime.UtcNow;
+                    message.SmsStatusId = SmsStatus.Sent;
+                    message.LastUpdatedTime = DateTime.UtcNow;
+                    _smsRepository.Update(message);
                     await _unitOfWork.SaveAsync();
 
                 }
@@ -127,15 +127,15 @@ namespace Talneren.SMSSender.Domain.Services
         {
             try
             {
-                var messages = await _smsRepository.GetItemByFilterAsync(sms => sms.Id == messageId);
+                var message = await _smsRepository.GetItemByFilterAsync(sms => sms.Id == messageId);
 
-                if (messages != null)
+                if (message != null)
                 {
-                    messages.SmsBulkId = bulkId;
-                    messages.SentDate = DateTime.UtcNow;
-                    messages.SmsStatusId = SmsStatus.Sent;
-                    messages.LastUpdatedTime = DateTime.UtcNow;
-                    _smsRepository.Update(messages);
+                    message.SmsBulkId = bulkId;
+                    message.SentDate = DateTime.UtcNow;
+                    message.SmsStatusId = SmsStatus.Sent;
+                    message.LastUpdatedTime = DateTime.UtcNow;
+                    _smsRepository.Update(message);
                     await _unitOfWork.SaveAsync();
 
                 }

@@ -61,11 +61,11 @@ namespace Talneren.SMSSender.Domain.Services
                 // the error message.
                 if (viberResult.Contains("OK"))
                 {
-                    await _viberMessageStatusUpdater.SetViderMessageSent(sendSmsEvent.Id);
+                    await _viberMessageStatusUpdater.SetViberMessageSent(sendSmsEvent.Id);
                 }
                 else
                 {
-                    await _viberMessageStatusUpdater.SetViderMessageError(sendSmsEvent.Id, viberResult);
+                    await _viberMessageStatusUpdater.SetViberMessageError(sendSmsEvent.Id, viberResult);
                 }
 
                 return;
@@ -79,11 +79,11 @@ namespace Talneren.SMSSender.Domain.Services
             }
             else
             {
-                var SmppConnection = _activeSmppConnections.Get(sendSmsEvent.SmppSMSProviderId.Value);
+                var smppConnection = _activeSmppConnections.Get(sendSmsEvent.SmppSMSProviderId.Value);
 
                 // With no active connection only the error text is saved and the status is left
                 // unchanged.
-                if (SmppConnection is null)
+                if (smppConnection is null)
                 {
                     smsMessage.ErrorMessage = "Smpp connection is not found or not active";
                     _smsRepository.Update(smsMessage);
@@ -92,7 +92,7 @@ namespace Talneren.SMSSender.Domain.Services
                 }
 
                 // Not awaited. Sent and error states come back later through the callback service.
-                SmppConnection.SendMessage(sendSmsEvent.Id, sendSmsEvent.Phone, sendSmsEvent.MessageText, sendSmsEvent.SourceAddress, sendSmsEvent.BulkId);
+                smppConnection.SendMessage(sendSmsEvent.Id, sendSmsEvent.Phone, sendSmsEvent.MessageText, sendSmsEvent.SourceAddress, sendSmsEvent.BulkId);
             }
 
         }

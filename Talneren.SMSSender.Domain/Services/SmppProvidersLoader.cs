@@ -57,7 +57,7 @@ namespace Talneren.SMSSender.Domain.Services
                 var properties = _smppConnectionPropertiesMapper.FromEntityMapper.Map<SmppConnectionProperties>(provider);
                 // Every connection shares the same bulk stopper, so stopping a bulk affects all
                 // providers.
-                var connection = new SmppSender.Connection.SmppConnection(provider.Id, properties, _smsBulkStopper) ;
+                var connection = new SmppConnection(provider.Id, properties, _smsBulkStopper);
 
                 connection.SetConnectionStateChangeHandler(_connectionStateChangeHandler);
                 connection.SetDeliveryNotificationHandler(_deliveryHandler);
@@ -82,7 +82,7 @@ namespace Talneren.SMSSender.Domain.Services
             var provider = await providersRepository.GetItemByFilterAsync(p => p.Id == providerId);
 
             var properties = _smppConnectionPropertiesMapper.FromEntityMapper.Map<SmppConnectionProperties>(provider);
-            var connection = new SmppSender.Connection.SmppConnection(providerId, properties, _smsBulkStopper);
+            var connection = new SmppConnection(providerId, properties, _smsBulkStopper);
 
             connection.SetConnectionStateChangeHandler(_connectionStateChangeHandler);
             connection.SetDeliveryNotificationHandler(_deliveryHandler);

@@ -25,7 +25,7 @@ namespace Talneren.SMSSender.Domain.Services
         /// <summary>
         /// No catch here, so failures reach CreateSms and its caller.
         /// </summary>
-        public async Task SetViderMessageError(Guid messageId, string errorMessage)
+        public async Task SetViberMessageError(Guid messageId, string errorMessage)
         {
             var message = await _smsRepository.GetItemByFilterAsync(sms => sms.Id == messageId);
 
@@ -42,7 +42,7 @@ namespace Talneren.SMSSender.Domain.Services
         /// <summary>
         /// Failures are logged and swallowed, so a failed update does not fail the send request.
         /// </summary>
-        public async Task SetViderMessageSent(Guid messageId)
+        public async Task SetViberMessageSent(Guid messageId)
         {
             try
             {
