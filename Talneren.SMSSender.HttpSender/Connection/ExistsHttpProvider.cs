@@ -31,8 +31,7 @@ namespace Talneren.SMSSender.HttpSender.Connection
 
         public void Remove(string name)
         {
-            _connections.TryGetValue(name, out var connection);
-            _connections.TryRemove(name, out var removeConnection);
+            _connections.TryRemove(name, out _);
         }
 
     }
