@@ -1,8 +1,5 @@
 using System;
 using System.Net;
-using System.Net.Mail;
-using System.Net.Sockets;
-using System.Xml.Serialization;
 using Talneren.SMSSender.Application;
 using Talneren.SMSSender.Application.Client;
 using Talneren.SMSSender.Application.Services;
