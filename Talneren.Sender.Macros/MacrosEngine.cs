@@ -28,7 +28,7 @@ namespace Talneren.Sender.Macros
                     // Only types that implement IMacros directly or through a base class are
                     // picked up. Keys are the short type name, so a second type with the same name
                     // makes Add throw, and that handler is skipped.
-                    foreach (var mytype in callingAssembly.GetTypes().Where(mytype => mytype.GetInterfaces().Contains(typeof(IMacros))))
+                    foreach (var macrosType in callingAssembly.GetTypes().Where(type => type.GetInterfaces().Contains(typeof(IMacros))))
                     {
                         try
                         {
@@ -36,10 +36,10 @@ namespace Talneren.Sender.Macros
                             constructorParams[0] = _userConnection.AppConnection.SystemUserConnection;
                             // Each handler needs a constructor taking the system user connection.
                             // Types without one throw here, and the exception is swallowed.
-                            IMacros obj = Activator.CreateInstance(mytype, constructorParams) as IMacros;
-                            if (obj != null)
+                            IMacros macros = Activator.CreateInstance(macrosType, constructorParams) as IMacros;
+                            if (macros != null)
                             {
-                                macroses.Add(mytype.Name, obj);
+                                macroses.Add(macrosType.Name, macros);
                             }
 
                         }

@@ -33,7 +33,7 @@ namespace Talneren.SmsSender.Core
 				if (assembly != null)
 				{
 					var macrosTypes = assembly.GetTypes()
-						.Where(mytype => mytype.GetInterfaces().Contains(typeof(IMacros)));
+						.Where(type => type.GetInterfaces().Contains(typeof(IMacros)));
 					foreach (var macrosType in macrosTypes)
 					{
 						try
