@@ -56,6 +56,10 @@ namespace Talneren.SMSSender.Tests
 
             // Npgsql reads this once, at its first use, so it is set here as the program sets it.
             AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+            // The service runs in this process, beside tests that block while they wait; with the
+            // pool's few threads held there, its callbacks waited half a second and more.
+            ThreadPool.GetMinThreads(out var workerThreads, out var completionPortThreads);
+            ThreadPool.SetMinThreads(Math.Max(workerThreads, 32), completionPortThreads);
             using (var connection = new NpgsqlConnection(Database + "postgres"))
             {
                 connection.Open();

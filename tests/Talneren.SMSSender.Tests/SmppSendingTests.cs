@@ -60,8 +60,12 @@ namespace Talneren.SMSSender.Tests
             var provider = await ConnectedProvider();
             ServiceFixture.WaitFor(() => _service.Published.Count(p => p.RoutingKey == "ConnectionStatusEvent" && p.Body.Contains(provider.Id.ToString())) == 2,
                 "Connecting and Connected to reach the CRM");
-            using (var db = _service.Db())
-                Assert.All(db.SmppSmsProviderLogs.Where(l => l.ProviderId == provider.Id), l => Assert.True(l.SentToCreatio));
+            // The logs are marked in one save after they are published.
+            ServiceFixture.WaitFor(() =>
+            {
+                using var db = _service.Db();
+                return db.SmppSmsProviderLogs.Where(l => l.ProviderId == provider.Id).All(l => l.SentToCreatio);
+            }, "the published logs to be marked as sent");
 
             var sms = Sms(provider.Id);
             _service.Publish(sms);
